@@ -35,6 +35,8 @@ public class Technical : MonoBehaviour
                         time: splashAppearingTime, isReturnColor: true,
                         pause: splashShowingTime, eventEnd: ()=>
                         {
+                            // Every logo ends its fade: only the first to end hides the splash.
+                            if (!SplashScreen.activeSelf) return;
                             SplashScreen.SetActive(false);
                             AdsManager.ShowInterstitial();
                         });

@@ -42,9 +42,10 @@ public class JobTests : IDisposable
     }
 
     [Fact]
-    public void SplashFadesTheLogoInAndOutThenShowsAnInterstitial()
+    public void SplashFadesTheLogosInAndOutThenShowsOneInterstitial()
     {
         Image root = splashScreen.GetComponent<Image>(), logo = splashScreen.GetComponentsInChildren<Image>()[1];
+        new GameObject("Second logo", splashScreen).AddComponent<Image>();
         Play(1);
         Assert.True(splashScreen.activeSelf);
         Assert.InRange(logo.color.a, 0.01f, 0.1f);
@@ -53,7 +54,7 @@ public class JobTests : IDisposable
         Assert.DoesNotContain("Interstitial", output.ToString());
         Play(70);
         Assert.Equal((false, 0f, 1f), (splashScreen.activeSelf, logo.color.a, root.color.a));
-        Assert.Contains("Interstitial interstitial-unit shown", output.ToString());
+        Assert.Equal(1, output.ToString().Split("Interstitial interstitial-unit shown").Length - 1);
     }
 
     [Fact]
