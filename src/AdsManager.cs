@@ -71,10 +71,9 @@ public class AdsManager : MonoBehaviour
 
     void InitializeBannerAd()
     {
-        string adUnitID = bannerId;
         AdRequest request = new AdRequest.Builder().Build();
 
-        bannerAdTop = new BannerView(adUnitID, AdSize.SmartBanner, AdPosition.Top);
+        bannerAdTop = new BannerView(bannerId, AdSize.SmartBanner, AdPosition.Top);
         bannerAdTop.LoadAd(request);
         Debug.Log(13);
     }
