@@ -55,15 +55,15 @@ public class AdsManager : MonoBehaviour
 
         rewardVideoLife.OnAdRewarded += FreeLifeRewarded;
 
-        AdRequest request = new AdRequest.Builder().Build();
-        rewardVideoLife.LoadAd(request, rewardedId);
+        AdRequest requestLife = new AdRequest.Builder().Build();
+        rewardVideoLife.LoadAd(requestLife, rewardedId);
 
         rewardVideoCoins = RewardBasedVideoAd.Instance;
 
         rewardVideoCoins.OnAdRewarded += FreeCoinsRewarded;
 
-        AdRequest request1 = new AdRequest.Builder().Build();
-        rewardVideoCoins.LoadAd(request1, rewardedId);
+        AdRequest requestCoins = new AdRequest.Builder().Build();
+        rewardVideoCoins.LoadAd(requestCoins, rewardedId);
 
     }
 
